@@ -1,0 +1,10 @@
+namespace LANNOLOR.SetupEditorEx.Gui
+{
+    internal enum HtmlHelpFileType
+    {
+        CHM,
+        CHI,
+        CHQ,
+        CHW
+    }
+}

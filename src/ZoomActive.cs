@@ -1,0 +1,26 @@
+using System;
+
+namespace LANNOLOR.SetupEditorEx.Gui
+{
+    /// <summary>
+    /// Event arguments for zoom to active cell
+    /// </summary>
+    public class ZoomToActiveEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Row index
+        /// </summary>
+        public int RowIndex { get; set; }
+
+        /// <summary>
+        /// Column index
+        /// </summary>
+        public int ColumnIndex { get; set; }
+    }
+
+    /// <summary>
+    /// Event delegate for zoom to active cell
+    /// </summary>
+    public delegate void ZoomToActiveHandler(object sender, ZoomToActiveEventArgs e);
+
+}
