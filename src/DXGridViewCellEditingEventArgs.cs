@@ -6,7 +6,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Event arguments for editing a DataGridView cell when using a Flagged Enumerator
     /// </summary>
-    public class DXGridViewCellEditingEventArgs : EventArgs
+    public partial class DXGridViewCellEditingEventArgs
     {
         private object _value;
         private DXGridViewStyleInfo _cellstyleinfo;

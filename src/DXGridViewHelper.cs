@@ -489,16 +489,13 @@ namespace LANNOLOR.SetupEditorEx.Gui
     }
 
     /// <summary>Provides data for the CellValueValidating and CellValueEditing events.</summary>
-    public class DXGridViewCellEditingEventArgs : System.ComponentModel.CancelEventArgs
+    public partial class DXGridViewCellEditingEventArgs : System.ComponentModel.CancelEventArgs
     {
         /// <summary>Gets the column specifying the edited cell.</summary>
         public GridColumn Column { get; private set; }
 
         /// <summary>Gets the handle to the row specifying the edited cell.</summary>
         public int RowHandle { get; private set; }
-
-        /// <summary>Gets the new cell value entered into the editor.</summary>
-        public object Value { get; private set; }
 
         internal DXGridViewCellEditingEventArgs(GridColumn column, int rowHandle, object value)
             : base(false)
@@ -593,7 +590,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Provides data for PasteParsing event.
     /// </summary>
-    public class PasteParsingEventArgs : EventArgs
+    public partial class PasteParsingEventArgs : EventArgs
     {
         internal PasteParsingEventArgs(string text, int rowIndex, int columnIndex)
         {
@@ -646,7 +643,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Provides data for the PasteAddRow event.
     /// </summary>
-    public class PasteAddRowEventArgs : EventArgs
+    public partial class PasteAddRowEventArgs : EventArgs
     {
         internal PasteAddRowEventArgs()
         {
@@ -662,7 +659,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Provides data for the PasteRow event.
     /// </summary>
-    public class PasteRowEventArgs : EventArgs
+    public partial class PasteRowEventArgs : EventArgs
     {
         internal PasteRowEventArgs(int rowIndex)
         {
@@ -682,7 +679,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Provides data for the ZoomToActive event.
     /// </summary>
-    public class ZoomToActiveEventArgs : EventArgs
+    public partial class ZoomToActiveEventArgs : EventArgs
     {
         internal ZoomToActiveEventArgs(object obj)
         {

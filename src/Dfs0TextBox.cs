@@ -185,7 +185,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
                     if (lItemNumber == -1)
                         continue;
 
-                    if (lItemNumber > 0 && lItemNumber <= itemNumbers.GetLength(0))
+                    if (lItemNumber > 0 && lItemNumber <= lDfsFile.ItemInfo.Count)
                     {
                         var lItem = lDfsFile.ItemInfo[lItemNumber - 1]; // Item numbers start at '1' in setup
                         lItemsText = lItemsText + "\n" + lItem.Name;

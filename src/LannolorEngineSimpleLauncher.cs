@@ -226,9 +226,9 @@ namespace LANNOLOR.SetupEditorEx.Gui
 
         #endregion
 
-        public event EngineRTInfoCBDelegate EngineRTInfoCB;
+        public EngineRTInfoCBDelegate EngineRTInfoCB;
 
-        public event EngineStatusCBDelegate EngineStatusCB;
+        public EngineStatusCBDelegate EngineStatusCB;
 
         /// <summary>
         /// Only stores settings; nothing runs until Start. The defaults mean a new engine is
@@ -412,7 +412,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
                     // UseShellExecute must be false for CreateNoWindow to take effect, so the
                     // engine starts without a console window.
                     cmi.UseShellExecute = false;
-                    cmi.FileName  = Engine;
+                    cmi.FileName  = engineFile;
                     // Only the file name is passed, because the working directory is set to the
                     // setup file's folder.
                     cmi.Arguments = extraArgs + " \"" + Path.GetFileName(setupFile) + "\"";

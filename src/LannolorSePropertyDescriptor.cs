@@ -173,10 +173,10 @@ namespace LANNOLOR.SetupEditorEx.Gui
             if (m_CustomProperty.EUMItem != eumItem.eumIItemUndefined && m_CustomProperty.EUMUnit != 0)
             {
                 double dV;
-                double dValue;
+                double dValue = 0;
                 if (double.TryParse(value.ToString(), out dV))
                 {
-                    EUMWrapper.eumConvertFromUserUnit((int)m_CustomProperty.EUMItem, (int)m_CustomProperty.EUMBaseUnit, dV, out dValue);
+                    EUMWrapper.eumConvertFromUserUnit((int)m_CustomProperty.EUMItem, (int)m_CustomProperty.EUMBaseUnit, dV, ref dValue);
                     // ChangeType keeps the stored value's existing runtime type, so an int
                     // property receives the converted double rounded back to an int.
                     m_CustomProperty.Value = Convert.ChangeType(dValue, m_CustomProperty.Value.GetType());

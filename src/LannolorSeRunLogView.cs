@@ -5,20 +5,6 @@ using System.ComponentModel;
 
 namespace LANNOLOR.SetupEditorEx.Gui
 {
-    /// <summary>
-	/// Interface for providing help for user controls.
-	/// </summary>
-    public interface IHelpProvider
-    {
-        /// <summary>
-        /// Get control specific HelpID.
-        /// </summary>
-        /// <param name="ctrl">Control to evaluate</param>
-        /// <param name="helpID">The help ID.</param>
-        /// <returns>True if HelpID was assigned / changed.</returns>
-        bool GetHelpID(System.Windows.Forms.Control ctrl, ref int helpID);
-    }
-
     public partial class LannolorSeRunLogView : UserControl, IHelpProvider
 	{
         /// <summary>

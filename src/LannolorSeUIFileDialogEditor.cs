@@ -52,7 +52,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             }
 
             FileDialog w32Dialog = null;
-            if (FileDlgAttr.DialogType == FileDialogType.OpenFileDialog)
+            if (FileDlgAttr.DialogType == FileDialogType.LoadFileDialog)
             {
                 w32Dialog = new OpenFileDialog();
             }

@@ -535,7 +535,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Provides data for the MSDataGridView.CellValueEditing event.
     /// </summary>
-    public class MSDataGridViewCellEditingEventArgs : CancelEventArgs
+    public partial class MSDataGridViewCellEditingEventArgs : CancelEventArgs
     {
         /// <summary>
         /// Gets the column index of a specified DataGridViewCell.

@@ -6,7 +6,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Event arguments for editing a DataGridView cell when using a Flagged Enumerator
     /// </summary>
-	public class MSDataGridViewCellEditingEventArgs : EventArgs
+	public partial class MSDataGridViewCellEditingEventArgs
     {
         /// <summary>
         /// The cell value

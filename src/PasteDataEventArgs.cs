@@ -8,7 +8,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Event arguments for PasteAddRow event from LannolorSeDataGridView
     /// </summary>
-    public class PasteAddRowEventArgs : EventArgs
+    public partial class PasteAddRowEventArgs
     {
         /// <summary>
         /// Number of Copied table columns
@@ -24,7 +24,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Event arguments for PasteEndRow event from LannolorSeDataGridView
     /// </summary>
-    public class PasteRowEventArgs : EventArgs
+    public partial class PasteRowEventArgs
     {
         /// <summary>
         /// List of pasted DataRowViews
@@ -35,7 +35,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Event arguments for PasteParsing from LannolorSeDataGridView
     /// </summary>
-    public class PasteParsingEventArgs : EventArgs
+    public partial class PasteParsingEventArgs
     {
         /// <summary>
         /// DataGridView which the event is called on
@@ -46,11 +46,6 @@ namespace LANNOLOR.SetupEditorEx.Gui
         /// DataGridViewCell of the cell to be parsed
         /// </summary>
         public DataGridViewCell Cell { get; set; }
-
-        /// <summary>
-        /// Pasted value to be parsed
-        /// </summary>
-        public string Value { get; set; }
 
         /// <summary>
         /// Parsed value to be set in the DataGridViewCell Value

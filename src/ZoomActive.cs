@@ -5,7 +5,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
     /// <summary>
     /// Event arguments for zoom to active cell
     /// </summary>
-    public class ZoomToActiveEventArgs : EventArgs
+    public partial class ZoomToActiveEventArgs
     {
         /// <summary>
         /// Row index

@@ -1,0 +1,9 @@
+namespace LANNOLOR.SetupEditorEx.Gui
+{
+    /// <summary>
+    /// Cell style information of a DXGridView cell.
+    /// </summary>
+    public class DXGridViewStyleInfo
+    {
+    }
+}
