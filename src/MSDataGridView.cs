@@ -176,6 +176,8 @@ namespace LANNOLOR.SetupEditorEx.Gui
             // Set DataGridView.RowTemplate.DefaultHeaderCellType.
             // ---------------------------------------------------
             RowTemplate.DefaultHeaderCellType = typeof(MSDataGridViewRowHeaderCell);
+            // Mono ignores DefaultHeaderCellType; rows take their header cell from the template.
+            RowTemplate.HeaderCell = new MSDataGridViewRowHeaderCell();
             RowHeadersWidth = 50;
         }
 
