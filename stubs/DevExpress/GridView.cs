@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Utils;
@@ -140,6 +139,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Reads the data source anew and filters its rows again.</summary>
         public override void RefreshData()
         {
+            object bind = DataController.DataSource; // binds a new data source (and makes its columns)
             _RowsValid = false;
             Invalidate();
         }
