@@ -87,7 +87,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             // Update tool tip
             String lText = GetToolTipText(dfsSel);
             m_ToolTip.SetToolTip(this, lText);
-            DfsSelectionData = bindingDfsSelection;
+            DfsSelectionData = dfsSel;
             ToolTipLoaded = true;
         }
 

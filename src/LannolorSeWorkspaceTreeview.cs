@@ -136,7 +136,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
                 TreeNode node2 = null;
                 foreach (TreeNode node3 in nodes)
                 {
-                    if (pfs.GetVisible(this.NIDD) && (node3.Tag == pfs3))
+                    if (pfs3.GetVisible(this.NIDD) && (node3.Tag == pfs3))
                     {
                         node2 = node3;
                         break;
