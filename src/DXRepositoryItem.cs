@@ -1,7 +1,3 @@
-// Draft of src/DXRepositoryItem.cs, the project's own class (DXGridViewHelper.ParseCellInfo).
-// From the DevExpress grid stand-in it needs: RepositoryItem (public parameterless constructor),
-// virtual Assign(RepositoryItem) (copies formats and ParseEditValue handlers), protected
-// RaiseParseEditValue(ConvertEditValueEventArgs), and ConvertEditValueEventArgs (ctor(object), Value, Handled).
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
