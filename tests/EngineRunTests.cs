@@ -239,7 +239,7 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
                     Assert.True(UI.WaitFor(() => finished == 1));
                 });
 
-                Assert.Equal("Autocalibration complete|OK", Assert.Single(dialogs));   // Mono draws the message itself
+                Assert.Equal("Autocalibration complete|The autocalibration has ended.|OK", Assert.Single(dialogs));
                 Assert.Equal(File.ReadAllLines(Path.ChangeExtension(setup, ".log")), Listed(view));
                 Assert.Equal("2000-01-01 01:20:00", time.Text);
                 Assert.Equal("Time step 8 of 8", Find<TextBox>(view, "textBoxMessage").Text);

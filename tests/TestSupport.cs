@@ -56,7 +56,9 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
                 {
                     foreach (Form form in Application.OpenForms.Cast<Form>().Except(before).Where(f => f.Modal).ToList())
                     {
-                        seen.Add(form.Text + "|" + string.Join("|", AllControls(form).Select(c => c.Text)));
+                        // Mono's message box draws its text itself: read it from the form.
+                        var text = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                        seen.Add(form.Text + "|" + (text == null ? "" : text.GetValue(form) + "|") + string.Join("|", AllControls(form).Select(c => c.Text)));
                         if (answer != null)
                             answer(form);
                         else
