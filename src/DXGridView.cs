@@ -153,6 +153,8 @@ namespace LANNOLOR.SetupEditorEx.Gui
         private void Initialize()
         {
             _Helper = new DXGridViewHelper(this);
+            KeyDown += (s, e) => ((IDXGridView)this).ProcessKeys(e);
+            MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) ((IDXGridView)this).ProcessContextMenu(GridControl); };
         }
 
         #endregion

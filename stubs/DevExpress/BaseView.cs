@@ -53,7 +53,13 @@ namespace DevExpress.XtraGrid.Views.Base
             GridControl = ownerGrid;
         }
 
-        internal GridControl GridControl { get; private set; }
+        public GridControl GridControl { get; private set; }
+
+        /// <summary>Raised for a key pressed on the grid, before the view handles it itself.</summary>
+        public event KeyEventHandler KeyDown;
+
+        /// <summary>Raised for a mouse button released over the grid.</summary>
+        public event MouseEventHandler MouseUp;
 
         /// <summary>The name the view is registered under (see GridInfoRegistrator).</summary>
         protected abstract string ViewName { get; }
@@ -103,6 +109,17 @@ namespace DevExpress.XtraGrid.Views.Base
         internal virtual void Paint(Graphics g, Size size) { }
         internal virtual void MouseDown(Point p) { }
         internal virtual void DoubleClick(Point p) { }
-        internal virtual void KeyDown(KeyEventArgs e) { }
+        internal virtual void ProcessKey(KeyEventArgs e) { }
+
+        internal void RaiseKeyDown(KeyEventArgs e)
+        {
+            KeyDown?.Invoke(this, e);
+            if (!e.Handled) ProcessKey(e);
+        }
+
+        internal void RaiseMouseUp(MouseEventArgs e)
+        {
+            MouseUp?.Invoke(this, e);
+        }
     }
 }

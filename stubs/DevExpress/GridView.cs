@@ -631,7 +631,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (hit.Column != null && hit.RowHandle == FocusedRowHandle && hit.Column == FocusedColumn) ShowEditor();
         }
 
-        internal override void KeyDown(KeyEventArgs e)
+        internal override void ProcessKey(KeyEventArgs e)
         {
             if (e.KeyCode != Keys.F2) return;
             ShowEditor();
