@@ -57,7 +57,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             // which returns it unchanged.
             if (context == null || provider == null || context.Instance == null)
             {
-                return base.EditValue(provider, value);
+                return base.EditValue(context, provider, value);
             }
 
             // access the editor service for later
@@ -125,7 +125,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             // if not, just edit the value using the default implementation.
             else
             {
-                return base.EditValue(provider, value);
+                return base.EditValue(context, provider, value);
             }
 
             // return the new control value

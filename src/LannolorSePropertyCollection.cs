@@ -3,7 +3,8 @@
  * itself with one LannolorSePropertyDescriptor per property, carrying that property's attributes.
  * A property with children is shown as an expandable node through LannolorSeBrowsableTypeConverter
  * with its label style, and a yes/no property through LannolorSeBooleanTypeConverter, unless the
- * caller put another converter on it.
+ * caller put another converter on it. The label style is kept in the property's attributes from
+ * its first description on, since the descriptor resets BrowsableLabelStyle to None on every read.
  */
 using System;
 using System.Collections.Generic;
@@ -28,6 +29,8 @@ namespace LANNOLOR.SetupEditorEx.Gui
 
         private static Attribute[] GetAttributes(LannolorSeProperty property)
         {
+            if (property.Children.Count > 0 && !property.Attributes.OfType<LannolorSeBrowsableTypeConverter.LannolorSeBrowsableLabelStyleAttribute>().Any())
+                property.Attributes.Add(new LannolorSeBrowsableTypeConverter.LannolorSeBrowsableLabelStyleAttribute(property.BrowsableLabelStyle));
             var attributes = new List<Attribute>(property.Attributes);
             attributes.Add(new BrowsableAttribute(property.IsBrowsable));
             if (!attributes.OfType<TypeConverterAttribute>().Any())
@@ -37,8 +40,6 @@ namespace LANNOLOR.SetupEditorEx.Gui
                 else if (property.Type == typeof(bool))
                     attributes.Add(new TypeConverterAttribute(typeof(LannolorSeBooleanTypeConverter)));
             }
-            if (property.Children.Count > 0)
-                attributes.Add(new LannolorSeBrowsableTypeConverter.LannolorSeBrowsableLabelStyleAttribute(property.BrowsableLabelStyle));
             return attributes.ToArray();
         }
 

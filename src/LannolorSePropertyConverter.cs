@@ -116,7 +116,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             if (context == null || provider == null || context.Instance == null)
-                return (base.EditValue(provider, value));
+                return (base.EditValue(context, provider, value));
 
             var pd = context.PropertyDescriptor as LannolorSePropertyDescriptor;
             var property = pd.CustomProperty;

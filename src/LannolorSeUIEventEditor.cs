@@ -47,7 +47,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             // its old value here.
             if ((context == null) || (provider == null) || (context.Instance == null))
             {
-                return base.EditValue(provider, value);
+                return base.EditValue(context, provider, value);
             }
 
             // The attribute is looked up only once per editor instance. After that the cached

@@ -40,7 +40,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
         {
             if ((context == null) || (provider == null) || (context.Instance == null))
             {
-                return base.EditValue(provider, value);
+                return base.EditValue(context, provider, value);
             }
 
             // Without this attribute there is nothing to configure a dialog with. Note that this

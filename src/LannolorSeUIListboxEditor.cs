@@ -105,7 +105,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
         {
             if ((context == null) || (provider == null) || (context.Instance == null))
             {
-                return base.EditValue(provider, value);
+                return base.EditValue(context, provider, value);
             }
 
             // Without the Windows Forms editor service there is no way to drop the list down, so
@@ -113,14 +113,14 @@ namespace LANNOLOR.SetupEditorEx.Gui
             m_EditorService = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
             if (m_EditorService == null)
             {
-                return base.EditValue(provider, value);
+                return base.EditValue(context, provider, value);
             }
 
             // Only descriptors of type LannolorSePropertyDescriptor with a non-null CustomProperty
             // are edited. Anything else keeps its value.
             LannolorSePropertyDescriptor pd = context.PropertyDescriptor as LannolorSePropertyDescriptor;
             if (pd == null)
-                return base.EditValue(provider, value);
+                return base.EditValue(context, provider, value);
 
             ILannolorSePropertyItem currentProperty = pd.CustomProperty;
             if (currentProperty == null)
@@ -134,7 +134,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             // unchanged.
             if ((ListboxDataSrc == null) || (ListboxDataSrc.Value == null) || !(ListboxDataSrc.Value is System.Collections.IList))
             {
-                return base.EditValue(provider, value);
+                return base.EditValue(context, provider, value);
             }
 
             this.m_ListBox.DataSource = ListboxDataSrc.Value;
