@@ -39,6 +39,32 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
         }
 
         [Fact]
+        public void SyncPointHandlersMergeWithoutDuplicatesAndCanBeRemoved()
+        {
+            var calls = new List<string>();
+            SyncingDelegate refuse = (s, c) => { calls.Add("refuse " + c.SyncPoint); return false; };
+            SyncedDelegate synced = (s, c) => calls.Add("synced " + c.SyncPoint);
+            var point = new SyncPoint("Save");
+            var context = new SyncContext("Save");
+            Assert.True(point.OnSyncing(this, context));                             // none: syncing goes on
+
+            point.Syncing += refuse;
+            point.Syncing += refuse;
+            point.Synced += synced;
+            point.Synced += synced;
+            Assert.False(point.OnSyncing(this, context));
+            point.OnSynced(this, context);
+            Assert.Equal(new[] { "refuse Save", "synced Save" }, calls);
+
+            calls.Clear();
+            point.Syncing -= refuse;
+            point.Synced -= synced;
+            Assert.True(point.OnSyncing(this, context));
+            point.OnSynced(this, context);
+            Assert.Empty(calls);
+        }
+
+        [Fact]
         public void SyncContextsAreKeyedBySyncPoint()
         {
             var node = new LannolorSePfsBase("Area");
