@@ -311,6 +311,13 @@ namespace LANNOLOR.SetupEditorEx.Gui
                     return;
             }
 
+            double eumValue;
+            if (base.ContainsEumInfo(col.AbsoluteIndex) && double.TryParse(cellInfo.Text, out eumValue))
+            {
+                cellInfo.Value = base.GetBaseValue(rowIndex, col.AbsoluteIndex, eumValue);
+                return;
+            }
+
             var reItem = col.ColumnEdit;
             if (reItem != null)
             {

@@ -250,9 +250,9 @@ namespace LANNOLOR.SetupEditorEx.Gui
         }
 
         /// <summary>
-        /// Does nothing when the setup file is missing. A previous engine is killed and its Process
-        /// object closed before a new monitor thread starts, and that thread then launches or
-        /// attaches according to ProcessID.
+        /// Does nothing when the setup file is missing. A previous engine is killed, its monitor
+        /// stopped (which resets ProcessID) and its Process object closed before a new monitor
+        /// thread starts, and that thread then launches or attaches according to ProcessID.
         /// </summary>
         public void Start()
         {
@@ -262,6 +262,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             if (_EngineProcess != null)
             {
                 End(false);
+                StopMonitor();
                 _EngineProcess.Close();
             }
 

@@ -92,7 +92,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
         /// <param name="rowIndex"></param>
         protected override Int32 GetNextRow(Int32 rowIndex)
         {
-            if (rowIndex + 1 >= _View.RowCount)
+            if (rowIndex + 1 >= _View.RowCount || _View.Rows[rowIndex + 1].IsNewRow)
                 return -1;
             return rowIndex + 1;
         }

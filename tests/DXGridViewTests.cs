@@ -284,6 +284,10 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
                     view.CloseEditor();
                     Assert.Equal(6.096, rows[0].Level, 9);
 
+                    view.SelectCell(1, level);
+                    Assert.Equal("", grid.Paste("100"));
+                    Assert.Equal(30.48, rows[1].Level, 9);
+
                     var tip = grid.GetToolTipInfo(Cell(view, 0, 2));
                     Assert.Equal("0 - Level", tip.Object);
                     Assert.Equal("Water Level: [ft]", tip.Text);

@@ -138,6 +138,17 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
             string[] log = File.ReadAllLines(Path.ChangeExtension(setup, ".log"));
             Assert.Equal(run.Log, log);
             Assert.DoesNotContain(log, l => l.StartsWith("Simulation stopped") || l == "Simulation completed");
+
+            // a start during a live run kills the old engine and runs a new one to its end
+            File.WriteAllText(setup, "Steps = 200\nStepMilliseconds = 100\n");
+            run = new Recorder(launcher);
+            launcher.Start();
+            Assert.True(UI.WaitFor(() => run.Count(run.Log) >= 2));
+            File.WriteAllText(setup, "Steps = 3\nStepMilliseconds = 50\n");
+            launcher.Start();
+            Assert.True(UI.WaitFor(() => run.Has(Status.SimEnd) && launcher.ProcessID == -1 && run.Log.Last() == "Simulation completed"));
+            Assert.Equal(2, run.Status.Count(s => s == Status.SimStart));
+            Assert.Equal("Simulation of m.setup started with 3 time steps", File.ReadLines(Path.ChangeExtension(setup, ".log")).First());
         }
 
         [Fact]

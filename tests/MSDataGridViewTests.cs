@@ -240,6 +240,21 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
                 grid.Press(Keys.Control | Keys.V);
                 Assert.Equal(new[] { "b", "c" }, plain.Select(r => r.Name));
             }
+
+            // the new-row line ends the rows: refused, or a row is added when allowed
+            var three = new Rows { new Row { Name = "a" }, new Row { Name = "b" }, new Row { Name = "c" } };
+            grid = Make(three, out form);
+            using (form)
+            {
+                grid.AllowUserToAddRows = true;
+                Clipboard.SetText("Delta 1\r\nDelta 2");
+                Select(grid, 0, 2);
+                Assert.Contains("more rows than the grid view", string.Join("|", UI.AnswerDialogs(() => grid.Press(Keys.Control | Keys.V))));
+                Assert.Equal(new[] { "a", "b", "c" }, three.Select(r => r.Name));
+                grid.AllowPasteAddRow = true;
+                grid.Press(Keys.Control | Keys.V);
+                Assert.Equal(new[] { "a", "b", "Delta 1", "Delta 2" }, three.Select(r => r.Name));
+            }
         }
 
         [Fact]
