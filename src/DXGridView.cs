@@ -291,7 +291,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
 
         protected override void RaiseCustomColumnDisplayText(CustomColumnDisplayTextEventArgs e)
         {
-            if (_Helper.ContainsEumInfo(e.Column.AbsoluteIndex))
+            if (_Helper.ContainsEumInfo(e.Column.AbsoluteIndex) && !(e.Value is DBNull))
             {
                 double d = Convert.ToDouble(e.Value);
                 int rowHandle = this.GetRowHandle(e.ListSourceRowIndex);

@@ -162,7 +162,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
 
         internal void UpdateEditorCellValue(GridCellInfo cell)
         {
-            if (base.ContainsEumInfo(cell.Column.AbsoluteIndex))
+            if (base.ContainsEumInfo(cell.Column.AbsoluteIndex) && !(cell.CellValue is DBNull))
             {
                 double val = Convert.ToDouble(cell.CellValue);
                 cell.CellValue = base.GetEumValue(cell.RowHandle, cell.Column.AbsoluteIndex, val);
@@ -249,7 +249,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             GridCell cell = cells[0];
             for (int i=1; i<cells.Length; i++)
             {
-                if(cells[i].RowHandle < cell.RowHandle || cells[i].Column.AbsoluteIndex < cell.Column.AbsoluteIndex)
+                if(cells[i].RowHandle < cell.RowHandle || (cells[i].RowHandle == cell.RowHandle && cells[i].Column.AbsoluteIndex < cell.Column.AbsoluteIndex))
                     cell = cells[i];
             }
             rowIndex = cell.RowHandle;
@@ -416,7 +416,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
         private object ExtractEditingValue(int rowHandle, GridColumn column, object editingValue)
         {
             double value;
-            if (base.ContainsEumInfo(column.AbsoluteIndex) && double.TryParse(editingValue.ToString(), out value))
+            if (base.ContainsEumInfo(column.AbsoluteIndex) && double.TryParse(Convert.ToString(editingValue), out value))
                 return base.GetBaseValue(rowHandle, column.AbsoluteIndex, value);
             else
                 return _IView.GV_ExtractEditingValue(column, editingValue);

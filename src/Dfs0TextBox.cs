@@ -25,6 +25,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             ToolTipLoaded = false;
             ToolTipActive = true;
             MouseHover += new EventHandler(Dfs0TextBox_MouseHover);
+            Disposed += (sender, e) => m_ToolTip.Dispose();
         }
 
         /// <summary>

@@ -535,13 +535,20 @@ namespace LANNOLOR.SetupEditorEx.Gui
                     return;
                 }
                 IDfsFile file = DfsFileFactory.DfsGenericOpen(cellInfo.Text);
-                Int32[] items = new Int32[file.ItemInfo.Count];
-                for (int j = 0; j < file.ItemInfo.Count; j++)
+                try
                 {
-                    items[j] = ((IDfsSimpleItemInfo)file.ItemInfo[j]).ItemNumber;
+                    Int32[] items = new Int32[file.ItemInfo.Count];
+                    for (int j = 0; j < file.ItemInfo.Count; j++)
+                    {
+                        items[j] = ((IDfsSimpleItemInfo)file.ItemInfo[j]).ItemNumber;
+                    }
+                    cellInfo.Value = cellInfo.Text;
+                    cellInfo.Tag = items;
                 }
-                cellInfo.Value = cellInfo.Text;
-                cellInfo.Tag = items;
+                finally
+                {
+                    file.Close();
+                }
             }
             else
             {

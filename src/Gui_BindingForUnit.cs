@@ -62,8 +62,8 @@ namespace LANNOLOR.SetupEditorEx.Gui
         {
             if (eumitem != eumItem.eumIItemUndefined && eumunit != eumUnit.eumUUnitUndefined)
             {
-                double value = Convert.ToDouble(cevent.Value);
-                if (NullValue == null || Convert.ToDouble(NullValue) != value) 
+                double value = cevent.Value is DBNull ? 0 : Convert.ToDouble(cevent.Value);
+                if (!(cevent.Value is DBNull) && (NullValue == null || Convert.ToDouble(NullValue) != value))
                 {
                     double v;
                     EUMWrapper.eumConvertToUserUnit((int)eumitem, (int)eumunit, value, out v);

@@ -71,10 +71,13 @@ namespace LANNOLOR.SetupEditorEx.Gui
             uint dwThreadId);
 
         [DllImport("kernel32.dll")]
-        static extern uint SuspendThread(IntPtr hThread);
+        static extern int SuspendThread(IntPtr hThread);
 
         [DllImport("kernel32.dll")]
         static extern int ResumeThread(IntPtr hThread);
+
+        [DllImport("kernel32.dll")]
+        static extern bool CloseHandle(IntPtr hObject);
         
         /// <summary>
         /// Written by the monitor thread and read by the public control methods on the caller's
@@ -313,14 +316,14 @@ namespace LANNOLOR.SetupEditorEx.Gui
         
         /// <summary>
         /// Suspends every thread of the engine process through Win32 SuspendThread. If there is no
-        /// live process, or the flag is already set, only the flag is cleared and no thread is
-        /// touched.
+        /// live process, only the flag is cleared; if the flag is already set, nothing changes.
+        /// No thread is touched in either case.
         /// </summary>
         public void Suspend()
         {
-            if (_EngineProcess == null || _EngineProcess.HasExited || IsEngineSuspend)
+            if (_EngineProcess == null || _EngineProcess.HasExited)
                  IsEngineSuspend = false;
-            else
+            else if (!IsEngineSuspend)
             {
                 IsEngineSuspend = true;
 
@@ -333,6 +336,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
                     {
                         if (SuspendThread(pOpenThread) < 0)
                             IsEngineSuspend = false;
+                        CloseHandle(pOpenThread);
                     }
                 }
             }
@@ -359,6 +363,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
                         // suspended.
                         if (ResumeThread(pOpenThread) < 0)
                             IsEngineSuspend = true;
+                        CloseHandle(pOpenThread);
                     }
                 }
             }

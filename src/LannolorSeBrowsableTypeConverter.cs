@@ -85,17 +85,19 @@ namespace LANNOLOR.SetupEditorEx.Gui
                     case LabelStyle.Normal:
                         return base.ConvertTo(context, culture, value, destinationType);
 
-                    // A value of type Mesh is labelled "(Mesh)".
+                    // A value of type Mesh is labelled "(Mesh)"; a null value gets the base text.
                     case LabelStyle.TypeName:
-                        return "(" + value.GetType().Name + ")";
+                        if (value != null)
+                            return "(" + value.GetType().Name + ")";
+                        break;
 
                     case LabelStyle.Ellipsis:
                         return "(...)";
                 }
             }
 
-            // Reached when the attribute is absent, and for any LabelStyle value not handled
-            // above.
+            // Reached when the attribute is absent, for a null value labelled by type name, and for
+            // any LabelStyle value not handled above.
             return base.ConvertTo(context, culture, value, destinationType);
         }
     }

@@ -43,12 +43,12 @@ namespace LANNOLOR.SetupEditorEx.Gui
                 return base.EditValue(context, provider, value);
             }
 
-            // Without this attribute there is nothing to configure a dialog with. Note that this
-            // branch returns null rather than the current value, unlike the other fallbacks.
+            // Without this attribute there is nothing to configure a dialog with, so the value
+            // stays unchanged, as in the other fallbacks.
             LannolorSeFileDialogAttribute FileDlgAttr = (LannolorSeFileDialogAttribute)(context.PropertyDescriptor.Attributes[typeof(LannolorSeFileDialogAttribute)]);
             if (FileDlgAttr == null)
             {
-                return null;
+                return value;
             }
 
             FileDialog w32Dialog = null;

@@ -156,15 +156,15 @@ namespace LANNOLOR.SetupEditorEx.Gui
             // DropDownControl blocks until the drop-down closes, either by a selection or by the
             // user clicking away.
             m_EditorService.DropDownControl(this.m_ListBox);
+            m_ListBox.SelectedIndexChanged -= new System.EventHandler(OnSelectedIndexChanged);
 
             // A SelectedIndex of -1 means nothing is selected, so the original value is returned.
             if (m_ListBox.SelectedIndex >= 0)
             {
-                // The member's value is returned only when both the value member and the display
-                // member are set. For example, with a value member "Key", the editor returns
-                // SelectedItem.Key read through reflection. With only a value member, the whole
-                // item is returned.
-                if (ValueMemberAttr != null && !string.IsNullOrEmpty(ValueMemberAttr.Value) && DisplayMemberAttr != null && !string.IsNullOrEmpty(DisplayMemberAttr.Value))
+                // With a value member, the member's value is returned, as it was matched above.
+                // For example, with a value member "Key", the editor returns SelectedItem.Key read
+                // through reflection. Without one, the whole item is returned.
+                if (ValueMemberAttr != null && !string.IsNullOrEmpty(ValueMemberAttr.Value))
                 {
                     Type t = m_ListBox.SelectedItem.GetType();
                     var output = t.GetProperty(ValueMemberAttr.Value).GetValue(m_ListBox.SelectedItem, null);

@@ -182,7 +182,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
         public void UpdateNode(TreeNode node, Bitmap bmp)
         {
             LannolorSePfsBase tag = node.Tag as LannolorSePfsBase;
-            if (bmp != null)
+            if (bmp != null && tag.Valid())
             {
                 if (!this.imageList1.Images.ContainsKey(bmp.GetHashCode().ToString()))
                 {

@@ -79,7 +79,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             // find the start cell by row/column index
             DataGridViewCell startCell = selectedCells[0];
             for (Int32 i = selectedCells.Count - 1; i >= 0; i--)
-                if (selectedCells[i].RowIndex < startCell.RowIndex || selectedCells[i].ColumnIndex < startCell.ColumnIndex)
+                if (selectedCells[i].RowIndex < startCell.RowIndex || (selectedCells[i].RowIndex == startCell.RowIndex && selectedCells[i].ColumnIndex < startCell.ColumnIndex))
                     startCell = selectedCells[i];
 
             rowIndex = startCell.RowIndex;

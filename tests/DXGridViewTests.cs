@@ -292,6 +292,20 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
                     Assert.Equal("0 - Level", tip.Object);
                     Assert.Equal("Water Level: [ft]", tip.Text);
                 }
+
+                var table = new DataTable();                      // a database null shows and edits as an empty text
+                table.Columns.Add("Level", typeof(double));
+                table.Rows.Add(DBNull.Value);
+                var tableGrid = Make(table, out form);
+                using (form)
+                {
+                    var level = tableGrid.View.Columns["Level"];
+                    tableGrid.View.AddColumnUnit(level, eumItem.eumIWaterLevel);
+                    Assert.Equal("", tableGrid.View.GetRowCellDisplayText(0, level));
+                    tableGrid.View.FocusedColumn = level;
+                    tableGrid.Press(Keys.F2);
+                    Assert.Equal("", tableGrid.View.ActiveEditor.Text);
+                }
             });
         }
 

@@ -35,6 +35,25 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
         {
             public void Press(Keys keys) { OnKeyDown(new KeyEventArgs(keys)); }
 
+            /// <summary>
+            /// Previews a key message as the editing control hands it on, with Ctrl held down in
+            /// Mono's keyboard state, which Control.ModifierKeys reads.
+            /// </summary>
+            public void PreviewWithControl(int message, Keys key)
+            {
+                const BindingFlags hidden = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
+                Type x11 = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11");
+                object keyboard = x11.GetField("Keyboard", hidden).GetValue(null);
+                var state = (byte[])keyboard.GetType().GetField("key_state_table", hidden).GetValue(keyboard);
+                state[(int)Keys.ControlKey] = 0x80;
+                try
+                {
+                    var m = Message.Create(EditingControl.Handle, message, (IntPtr)(int)key, IntPtr.Zero);
+                    ProcessKeyPreview(ref m);
+                }
+                finally { state[(int)Keys.ControlKey] = 0; }
+            }
+
             public void Menu(string text)
             {
                 var m = Message.Create(Handle, 0x007B, IntPtr.Zero, IntPtr.Zero);
@@ -143,6 +162,8 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
                 grid.BeginEdit(true);
                 var messages = UI.AnswerDialogs(() => grid.Press(Keys.Control | Keys.C));
                 Assert.Contains("Datagrid is in editing.", string.Join("|", messages));
+                messages = UI.AnswerDialogs(() => { grid.PreviewWithControl(0x0100, Keys.C); grid.PreviewWithControl(0x0101, Keys.C); });
+                Assert.Single(messages);                         // key-down only, not key-up as well
                 Assert.Equal("a", Clipboard.GetText().Trim());
             }
         }

@@ -293,10 +293,10 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
         }
 
         [Fact]
-        public void ListboxEditorWithoutDisplayMemberReturnsTheItemAndWithoutListKeepsTheValue()
+        public void ListboxEditorWithoutDisplayMemberReturnsTheValueMemberAndWithoutListKeepsTheValue()
         {
             var c = new LannolorSePropertyCollection { Gauge(Gauges, new LannolorSeUIListboxValueMember("Key")) };
-            Assert.Equal(Gauges[0], Edit(c, "Gauge", list => list.SelectedIndex = 0));
+            Assert.Equal(1, Edit(c, "Gauge", list => list.SelectedIndex = 0));
 
             c = new LannolorSePropertyCollection { Gauge("not a list", new LannolorSeUIListboxValueMember("Key")) };
             var context = Context(c, "Gauge");
@@ -347,7 +347,7 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
             Assert.Equal(file, chosen);
             UI.AnswerDialogs(() => chosen = Edit(c, "Output file"));
             Assert.Equal(old, chosen);
-            Assert.Null(Edit(c, "Bare"));
+            Assert.Equal(old, Edit(c, "Bare"));
         }
 
         private LannolorSeProperty Boundary(out string dfs)

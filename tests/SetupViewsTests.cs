@@ -374,6 +374,12 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
                     sb.WriteValue();
                     Assert.Equal(0.4, gauge.Share, 9);
                 }
+                var table = new System.Data.DataTable();          // a database null shows an empty text
+                table.Columns.Add("Level", typeof(double));
+                table.Rows.Add(DBNull.Value);
+                var empty = new TextBox { BindingContext = new BindingContext() };
+                empty.DataBindings.Add(new UnitBinding("Text", table, "Level") { EUMItem = eumItem.eumIWaterLevel });
+                Assert.Equal("", empty.Text);
                 var box = new UnitTextBox();
                 box.SetValue(0.125, "P");
                 Assert.Equal(0.125, box.GetValue("P"), 9);
