@@ -116,54 +116,54 @@ namespace LANNOLOR.SetupEditorEx.Gui
             {
                 TreeNode node = nodes[i];
                 LannolorSePfsBase tag = node.Tag as LannolorSePfsBase;
-                bool flag = false;
+                bool found = false;
                 for (int j = 0; j < pfs.ChildCount; j++)
                 {
                     if ((tag == pfs.GetChild(j)) && tag.GetVisible(this.NIDD))
                     {
-                        flag = true;
+                        found = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!found)
                 {
                     nodes.Remove(node);
                 }
             }
             for (int k = 0; k < pfs.ChildCount; k++)
             {
-                LannolorSePfsBase pfs3 = pfs.GetChild(k);
-                TreeNode node2 = null;
-                foreach (TreeNode node3 in nodes)
+                LannolorSePfsBase child = pfs.GetChild(k);
+                TreeNode childNode = null;
+                foreach (TreeNode candidate in nodes)
                 {
-                    if (pfs3.GetVisible(this.NIDD) && (node3.Tag == pfs3))
+                    if (child.GetVisible(this.NIDD) && (candidate.Tag == child))
                     {
-                        node2 = node3;
+                        childNode = candidate;
                         break;
                     }
                 }
-                if (node2 == null)
+                if (childNode == null)
                 {
-                    if (pfs3.GetVisible(this.NIDD))
+                    if (child.GetVisible(this.NIDD))
                     {
-                        TreeNode node4 = this.CreateTreeNodeFromPfs(pfs3);
+                        TreeNode newNode = this.CreateTreeNodeFromPfs(child);
                         int index = 0;
                         for (int m = 0; m < k; m++)
                         {
-                            LannolorSePfsBase base3 = pfs.GetChild(m);
-                            if (base3.GetVisible(this.NIDD))
+                            LannolorSePfsBase sibling = pfs.GetChild(m);
+                            if (sibling.GetVisible(this.NIDD))
                             {
                                 index++;
                             }
                         }
-                        nodes.Insert(index, node4);
-                        this.AddAllTreeNodes(pfs3, node4.Nodes);
-                        node4.ExpandAll();
+                        nodes.Insert(index, newNode);
+                        this.AddAllTreeNodes(child, newNode.Nodes);
+                        newNode.ExpandAll();
                     }
                 }
                 else
                 {
-                    this.AddRemoveTreeNodeIfNecessary(pfs3, node2.Nodes);
+                    this.AddRemoveTreeNodeIfNecessary(child, childNode.Nodes);
                 }
             }
         }
@@ -192,9 +192,9 @@ namespace LANNOLOR.SetupEditorEx.Gui
                 }
                 else
                 {
-                    int num = this.imageList1.Images.IndexOfKey(bmp.GetHashCode().ToString());
-                    node.ImageIndex = num;
-                    node.SelectedImageIndex = num;
+                    int index = this.imageList1.Images.IndexOfKey(bmp.GetHashCode().ToString());
+                    node.ImageIndex = index;
+                    node.SelectedImageIndex = index;
                 }
             }
             else
@@ -244,7 +244,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
 
         public void RefreshCurrentNode()
         {
-            bool flag = this.isInternal;
+            bool wasInternal = this.isInternal;
             TreeNode selectedNode = base.SelectedNode;
             if (selectedNode != null)
             {
@@ -255,7 +255,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             {
                 this.SelectFirstNode();
             }
-            this.isInternal = flag;
+            this.isInternal = wasInternal;
         }
 
         [Bindable(false), Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -312,7 +312,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             this.imageList1 = new ImageList(this.components);
             base.SuspendLayout();
             this.imageList1.ColorDepth = ColorDepth.Depth8Bit;
-            this.imageList1.ImageSize = new Size(0x10, 0x10);
+            this.imageList1.ImageSize = new Size(16, 16);
             this.imageList1.TransparentColor = Color.Transparent;
             base.LineColor = Color.Black;
             base.ResumeLayout(false);
