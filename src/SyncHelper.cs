@@ -17,11 +17,11 @@ namespace LANNOLOR.SetupEditorEx.Gui
             }
             Delegate[] invocationList = (dest as Delegate).GetInvocationList();
             int length = invocationList.Length;
-            foreach (Delegate delegate2 in (src as Delegate).GetInvocationList())
+            foreach (Delegate handler in (src as Delegate).GetInvocationList())
             {
                 for (int i = 0; (i < invocationList.Length) && (length > 0); i++)
                 {
-                    if (delegate2 == invocationList[i])
+                    if (handler == invocationList[i])
                     {
                         invocationList[i] = null;
                         length--;
@@ -37,9 +37,9 @@ namespace LANNOLOR.SetupEditorEx.Gui
 
         internal static T RemoveEventHandler<T>(T src, T dest) where T: class
         {
-            foreach (Delegate delegate2 in (dest as Delegate).GetInvocationList())
+            foreach (Delegate handler in (dest as Delegate).GetInvocationList())
             {
-                src = Delegate.Remove(src as Delegate, delegate2) as T;
+                src = Delegate.Remove(src as Delegate, handler) as T;
             }
             return src;
         }
