@@ -35,7 +35,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
         /// </summary>
         public string[] ReadFile()
         {
-            string[] AStr = new string[0];
+            string[] lines = new string[0];
 
             // A file that appears after construction is picked up by the first read that finds it.
             if (fs == null && File.Exists(InputPath))
@@ -62,11 +62,11 @@ namespace LANNOLOR.SetupEditorEx.Gui
                     string str = sb.ToString();
                     // Splits on '\n' only: "a\r\nb\n" gives "a\r", "b" and a trailing empty
                     // string, and a line still being written may arrive in two parts across reads.
-                    AStr = str.Split(new char[]{'\n'});
+                    lines = str.Split(new char[]{'\n'});
                 }
             }
         
-            return AStr;
+            return lines;
         }
 
         /// <summary>

@@ -160,7 +160,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
             get
             {
                 if (_EngineProcess == null)
-                    return (int)3;
+                    return 3;
 
                 int nPrcPriority = 1;
 
@@ -193,7 +193,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
                         break;
                 }
 
-                return (int)nPrcPriority;
+                return nPrcPriority;
 
             }
 
@@ -450,7 +450,7 @@ namespace LANNOLOR.SetupEditorEx.Gui
 
                 //--------------------------------------------------------------
 
-                string[] AStr1 = new string[0];
+                string[] lines = new string[0];
 
                 // The readers stay open for the whole run and keep their position, so each read
                 // below returns only text appended since the last one.
@@ -462,25 +462,25 @@ namespace LANNOLOR.SetupEditorEx.Gui
                 // callbacks fire even when nothing new was read.
                 do
                 {
-                    AStr1 = logMonitor.ReadFile();
+                    lines = logMonitor.ReadFile();
                     if (this.EngineRTInfoCB != null)
-                        this.EngineRTInfoCB(EngineRTInfoType.LogUpdate, AStr1);
+                        this.EngineRTInfoCB(EngineRTInfoType.LogUpdate, lines);
 
-                    AStr1 = infoMonitor.ReadFile();
+                    lines = infoMonitor.ReadFile();
                     if (this.EngineRTInfoCB != null)
-                        this.EngineRTInfoCB(EngineRTInfoType.ProgreUpdate, AStr1);
+                        this.EngineRTInfoCB(EngineRTInfoType.ProgreUpdate, lines);
                 }
                 while (!_EngineProcess.WaitForExit(UpdateFrequencyMilliSeconds));
 
                 // One more read after exit picks up whatever the engine wrote between the last
                 // poll and its termination, before SimEnd is raised.
-                AStr1 = logMonitor.ReadFile();
+                lines = logMonitor.ReadFile();
                 if (this.EngineRTInfoCB != null)
-                    this.EngineRTInfoCB(EngineRTInfoType.LogUpdate, AStr1);
+                    this.EngineRTInfoCB(EngineRTInfoType.LogUpdate, lines);
 
-                AStr1 = infoMonitor.ReadFile();
+                lines = infoMonitor.ReadFile();
                 if (this.EngineRTInfoCB != null)
-                    this.EngineRTInfoCB(EngineRTInfoType.ProgreUpdate, AStr1);
+                    this.EngineRTInfoCB(EngineRTInfoType.ProgreUpdate, lines);
 
                 if (this.EngineStatusCB != null)
                     this.EngineStatusCB(EngineStatusType.SimEnd);
