@@ -310,9 +310,8 @@ namespace LANNOLOR.SetupEditorEx.Gui
         /// <returns></returns>
         protected override bool ProcessKeyPreview(ref Message m)
         {
-            const Int32 WM_KEYDOWN = 0x0100;
             KeyEventArgs e = new KeyEventArgs((Keys)(Int32)m.WParam | ModifierKeys);
-            if (m.Msg == WM_KEYDOWN && e.Control)
+            if (m.Msg == LannolorSeUtil.WM_KEYDOWN && e.Control)
                 if (e.KeyCode == Keys.C || e.KeyCode == Keys.V)
                     if (_Helper.ProcessKeys(e))
                         return true;
