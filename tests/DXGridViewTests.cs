@@ -109,14 +109,6 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
             return grid;
         }
 
-        private static void WithUserUnits(string units, Action action)
-        {
-            string saved = Environment.GetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS");
-            Environment.SetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS", units);
-            try { action(); }
-            finally { Environment.SetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS", saved); }
-        }
-
         /// <summary>A point inside a cell (clear of its text) of the fixed layout: 75 px per visible column right of the indicator, rows from y 40.</summary>
         private static Point Cell(DXGridView view, int row, int visibleColumn)
         {
@@ -262,7 +254,7 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
         [Fact]
         public void UnitColumnsShowEditAndPostInTheUserUnit()
         {
-            WithUserUnits("eumIWaterLevel=eumUfeet", () =>
+            UI.WithUserUnits("eumIWaterLevel=eumUfeet", () =>
             {
                 Form form;
                 var rows = Rows();
@@ -312,7 +304,7 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
         [Fact]
         public void UnitColumnsByHandlerFollowTheRowAndCanBeUpdatedOrDeleted()
         {
-            WithUserUnits("eumIWaterLevel=eumUfeet;eumITemperature=eumUdegreeFahrenheit", () =>
+            UI.WithUserUnits("eumIWaterLevel=eumUfeet;eumITemperature=eumUdegreeFahrenheit", () =>
             {
                 Form form;
                 var rows = Rows();
@@ -447,7 +439,7 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
         [Fact]
         public void AssignCopiesSettingsStatesUnitsAndEvents()
         {
-            WithUserUnits("eumIWaterLevel=eumUfeet", () =>
+            UI.WithUserUnits("eumIWaterLevel=eumUfeet", () =>
             {
                 Form form;
                 var rows = Rows();

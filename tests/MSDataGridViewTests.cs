@@ -313,9 +313,7 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
         [Fact]
         public void UnitColumnsShowUserUnitStoreBaseUnitAndNameTheUnit()
         {
-            string saved = Environment.GetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS");
-            Environment.SetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS", "eumIWaterLevel=eumUfeet;eumITemperature=eumUdegreeFahrenheit");
-            try
+            UI.WithUserUnits("eumIWaterLevel=eumUfeet;eumITemperature=eumUdegreeFahrenheit", () =>
             {
                 Form form;
                 var rows = TwoRows();
@@ -345,11 +343,7 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
                     grid.DeleteColumnUnit(level);
                     Assert.Equal("3.05", grid[2, 0].FormattedValue);
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS", saved);
-            }
+            });
         }
 
         [Fact]

@@ -312,18 +312,12 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
             public double Share { get; set; }
         }
 
-        private static void WithUserUnits(Action action)
-        {
-            var old = Environment.GetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS");
-            Environment.SetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS", "eumIWaterLevel=eumUfeet;eumITemperature=eumUdegreeFahrenheit");
-            try { action(); }
-            finally { Environment.SetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS", old); }
-        }
+        private const string UserUnits = "eumIWaterLevel=eumUfeet;eumITemperature=eumUdegreeFahrenheit";
 
         [Fact]
         public void UnitTextBoxShowsUserUnitsAndStoresBaseUnits()
         {
-            WithUserUnits(() =>
+            UI.WithUserUnits(UserUnits, () =>
             {
                 var gauge = new Gauge { Level = 1 };
                 var box = new UnitTextBox();
@@ -348,7 +342,7 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
         [Fact]
         public void UnitBindingsHandleOffsetsPercentsAndEmptyValues()
         {
-            WithUserUnits(() =>
+            UI.WithUserUnits(UserUnits, () =>
             {
                 var gauge = new Gauge { Level = 100, Share = 0.25 };
                 var temp = new TextBox();
@@ -391,7 +385,7 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
         [Fact]
         public void EumItemStringsNameItemAndUnit()
         {
-            WithUserUnits(() =>
+            UI.WithUserUnits(UserUnits, () =>
             {
                 Assert.Equal("Temperature: [deg F]", LannolorSeUtil.GetEumItemString(eumItem.eumITemperature));
                 Assert.Equal("Temperature: [deg C]", LannolorSeUtil.GetEumItemString(eumItem.eumITemperature, eumUnit.eumUdegreeCelsius));

@@ -71,6 +71,15 @@ namespace LANNOLOR.SetupEditorEx.Gui.Tests
             return seen;
         }
 
+        /// <summary>Runs the action with the user units (LANNOLOR_EUM_USER_UNITS) set, then restores them.</summary>
+        public static void WithUserUnits(string units, Action action)
+        {
+            string saved = Environment.GetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS");
+            Environment.SetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS", units);
+            try { action(); }
+            finally { Environment.SetEnvironmentVariable("LANNOLOR_EUM_USER_UNITS", saved); }
+        }
+
         public static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control c in parent.Controls)
